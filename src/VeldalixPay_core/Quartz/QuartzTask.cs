@@ -1,0 +1,27 @@
+using System;
+using System.Threading.Tasks;
+
+using Quartz;
+using Quartz.Impl;
+using Utils;
+
+namespace PMS.NetCore.Service
+{
+    public class QuartzTask
+    {
+        public async Task RunAsync()
+        {
+            NlogHelper.quartzLogger.Info("开始 RunAsync");
+           
+            //通过调度工厂获得调度器
+            StdSchedulerFactory factory = new StdSchedulerFactory();
+            IScheduler scheduler = await factory.GetScheduler();
+            
+            //调度器对象的方法来启动任务
+            await scheduler.Start();
+
+        }
+
+
+    }
+}
