@@ -44,7 +44,7 @@ namespace PMS.NetCore.Service.Tests
         }
 
         [Fact]
-        public async Task Execute_GatewayDown_LogsAndWritesNothing()
+        public async Task Execute_GatewayDown_WritesNothingAndDoesNotThrow()
         {
             AppSettingsHelper.Configuration["veldalixUrl"] = "http://127.0.0.1:18086/";
 
