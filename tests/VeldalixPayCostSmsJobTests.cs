@@ -4,6 +4,7 @@ using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using PMS.NetCore.BusinessCore;
+using Quartz;
 using Utils;
 using Xunit;
 
@@ -12,6 +13,13 @@ namespace PMS.NetCore.Service.Tests
     public class VeldalixPayCostSmsJobTests
     {
         private readonly actionsManager manager;
+
+        static VeldalixPayCostSmsJobTests()
+        {
+            AppSettingsHelper.Configuration["veldalixUrl"] = "http://127.0.0.1:18085/";
+            new Thread(() => VeldalixSms.Program.Main(new[] { "http://127.0.0.1:18085/" })) { IsBackground = true }.Start();
+            Thread.Sleep(500);
+        }
 
         public VeldalixPayCostSmsJobTests()
         {
@@ -31,10 +39,6 @@ namespace PMS.NetCore.Service.Tests
         [Fact]
         public async Task Execute_SendsOneSmsPerUnpaidKnownBillDueToday()
         {
-            AppSettingsHelper.Configuration["veldalixUrl"] = "http://127.0.0.1:18085/";
-            new Thread(() => VeldalixSms.Program.Main(new[] { "http://127.0.0.1:18085/" })) { IsBackground = true }.Start();
-            Thread.Sleep(500);
-
             await new VeldalixPayCostSmsJob().Execute(null);
 
             DataRowCollection rows = manager.Db.Ado.GetDataTable("select Phone, status, contents from sms order by status").Rows;
@@ -44,13 +48,15 @@ namespace PMS.NetCore.Service.Tests
         }
 
         [Fact]
-        public async Task Execute_GatewayDown_WritesNothingAndDoesNotThrow()
+        public async Task Execute_RowOrQueryFails_SendsTheRestAndFailsTheRun()
         {
-            AppSettingsHelper.Configuration["veldalixUrl"] = "http://127.0.0.1:18086/";
+            manager.Db.Ado.ExecuteCommand("update fdc_pm_fare_b set dbegindate='x' where rowid=1");
 
-            await new VeldalixPayCostSmsJob().Execute(null);
+            await Assert.ThrowsAsync<JobExecutionException>(() => new VeldalixPayCostSmsJob().Execute(null));
 
-            Assert.Empty(manager.Db.Ado.GetDataTable("select * from sms").Rows);
+            Assert.Equal("999", manager.Db.Ado.GetDataTable("select status from sms").Rows[0][0]);
+            manager.Db.Ado.ExecuteCommand("drop table fdc_pm_fare_b");
+            await Assert.ThrowsAsync<JobExecutionException>(() => new VeldalixPayCostSmsJob().Execute(null));
         }
     }
 }

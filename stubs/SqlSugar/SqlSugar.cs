@@ -1,6 +1,5 @@
 // Stand-in for SqlSugarCore (not served) and for SQL Server (can't run here): the members the project calls,
 // running the SQL it is given unchanged on SQLite, on the file the connection string names.
-// T-SQL's CONVERT(VARCHAR(n), value, 120) runs as the SQLite functions VARCHAR and CONVERT registered in Open.
 using System;
 using System.Data;
 using Microsoft.Data.Sqlite;
@@ -20,25 +19,13 @@ namespace SqlSugar
         public SugarParameter(string name, object value) : base(name, value ?? DBNull.Value) { }
     }
 
-    public class SqlSugarClient
+    public class SqlSugarClient(ConnectionConfig config)
     {
-        public SqlSugarClient(ConnectionConfig config)
-        {
-            Ado = new AdoProvider(config.ConnectionString);
-        }
-
-        public AdoProvider Ado { get; }
+        public AdoProvider Ado { get; } = new AdoProvider(config.ConnectionString);
     }
 
-    public class AdoProvider
+    public class AdoProvider(string connectionString)
     {
-        private readonly string connectionString;
-
-        public AdoProvider(string connectionString)
-        {
-            this.connectionString = connectionString;
-        }
-
         public DataTable GetDataTable(string sql)
         {
             DataTable table = new DataTable();

@@ -1,6 +1,5 @@
 // Stand-in for the Veldalix SMS gateway, which can't be had here: answers the form that VeldalixPayCostSmsJob
 // posts with {status, msg, contents} computed from it, and sends nothing anywhere.
-// dotnet run --project stubs/VeldalixSms [url]; by default veldalixUrl of src/appsettings.json.
 using System;
 using System.Collections.Specialized;
 using System.IO;

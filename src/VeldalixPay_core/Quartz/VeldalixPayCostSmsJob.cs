@@ -30,8 +30,11 @@ namespace PMS.NetCore.Service
 
                     actionsManager manager = new actionsManager();
                     DataTable dt = manager.Db.Ado.GetDataTable(sql);
+                    Exception failed = null;
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
+                        try
+                        {
                         string billitemname = dt.Rows[i]["billitemname"]?.ToString();
                         string firsttel = dt.Rows[i]["firsttel"]?.ToString();
                         string dneeddate = dt.Rows[i]["dneeddate"].ToString();
@@ -108,12 +111,20 @@ namespace PMS.NetCore.Service
 
                         }
 
+                        }
+                        catch (Exception ex)
+                        {
+                            failed = ex;
+                            NlogHelper.quartzLogger.Error(" 发短信执行出错:" + ex, true);
+                        }
                     }
+                    if (failed != null) throw new JobExecutionException(failed);
 
                 }
-                catch (Exception ex)
+                catch (Exception ex) when (ex is not JobExecutionException)
                 {
                     NlogHelper.quartzLogger.Error(" 发邮件执行出错:" + ex, true);
+                    throw new JobExecutionException(ex);
                 }
             });
         }
