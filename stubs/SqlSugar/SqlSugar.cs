@@ -1,5 +1,5 @@
-// Stand-in for SqlSugarCore (not served) and for SQL Server (can't run here): the members the project calls,
-// running the SQL it is given unchanged on SQLite, on the file the connection string names.
+// Stand-in for SqlSugarCore (not served) and SQL Server (can't run here): runs the project's SQL unchanged
+// on SQLite, on the file the connection string names.
 using System;
 using System.Data;
 using Microsoft.Data.Sqlite;
