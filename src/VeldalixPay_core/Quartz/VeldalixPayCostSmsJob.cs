@@ -35,81 +35,81 @@ namespace PMS.NetCore.Service
                     {
                         try
                         {
-                        string billitemname = dt.Rows[i]["billitemname"]?.ToString();
-                        string firsttel = dt.Rows[i]["firsttel"]?.ToString();
-                        string dneeddate = dt.Rows[i]["dneeddate"].ToString();
+                            string billitemname = dt.Rows[i]["billitemname"]?.ToString();
+                            string firsttel = dt.Rows[i]["firsttel"]?.ToString();
+                            string dneeddate = dt.Rows[i]["dneeddate"].ToString();
 
-                        string dbegindate = dt.Rows[i]["dbegindate"]?.ToString();
-                        string denddate = dt.Rows[i]["denddate"]?.ToString();
-                        string type = "";
+                            string dbegindate = dt.Rows[i]["dbegindate"]?.ToString();
+                            string denddate = dt.Rows[i]["denddate"]?.ToString();
+                            string type = "";
                       
-                        if (billitemname == "租金")
-                        {
-                            type = "1";
-                        }
-                        else if (billitemname == "水费")
-                        {
-                            type = "2";
-                        }
-                        else if (billitemname == "电费")
-                        {
-                            type = "3";
-                        }
-                        else if (billitemname == "服务费")
-                        {
-                            type = "4";
-                        }
-                        else if (billitemname == "押保")
-                        {
-                            type = "5";
-                        }
-                        else if (billitemname == "违约金")
-                        {
-                            type = "6";
-                        }
-                        else if (billitemname == "创收")
-                        {
-                            type = "7";
-                        }
-                        else if (billitemname == "水电费")
-                        {
-                            type = "8";
-                        }
-                        else if (billitemname == "物业费")
-                        {
-                            type = "9";
-                        }
+                            if (billitemname == "租金")
+                            {
+                                type = "1";
+                            }
+                            else if (billitemname == "水费")
+                            {
+                                type = "2";
+                            }
+                            else if (billitemname == "电费")
+                            {
+                                type = "3";
+                            }
+                            else if (billitemname == "服务费")
+                            {
+                                type = "4";
+                            }
+                            else if (billitemname == "押保")
+                            {
+                                type = "5";
+                            }
+                            else if (billitemname == "违约金")
+                            {
+                                type = "6";
+                            }
+                            else if (billitemname == "创收")
+                            {
+                                type = "7";
+                            }
+                            else if (billitemname == "水电费")
+                            {
+                                type = "8";
+                            }
+                            else if (billitemname == "物业费")
+                            {
+                                type = "9";
+                            }
                         
-                        if (type.IsNotNullAndEmpty())
-                        {
-                            string closingDate = Convert.ToDateTime(dbegindate).ToString("yyyy年MM月") + "至" + Convert.ToDateTime(denddate).ToString("yyyy年MM月");
-                            string outingDate = Convert.ToDateTime(dneeddate).ToString("yyyy年MM月dd日");
+                            if (type.IsNotNullAndEmpty())
+                            {
+                                string closingDate = Convert.ToDateTime(dbegindate).ToString("yyyy年MM月") + "至" + Convert.ToDateTime(denddate).ToString("yyyy年MM月");
+                                string outingDate = Convert.ToDateTime(dneeddate).ToString("yyyy年MM月dd日");
 
-                            string url = AppSettingsHelper.Configuration["veldalixUrl"];
+                                string url = AppSettingsHelper.Configuration["veldalixUrl"];
 
-                            NameValueCollection nameValueCollection = new NameValueCollection();
-                            nameValueCollection.Add("telephone", firsttel);
-                            nameValueCollection.Add("type", type);
-                            nameValueCollection.Add("closingDate", closingDate);
-                            nameValueCollection.Add("outingDate", outingDate);
+                                NameValueCollection nameValueCollection = new NameValueCollection();
+                                nameValueCollection.Add("telephone", firsttel);
+                                nameValueCollection.Add("type", type);
+                                nameValueCollection.Add("closingDate", closingDate);
+                                nameValueCollection.Add("outingDate", outingDate);
 
-                            var res = WebClientHelper.ClientPost(url, nameValueCollection);
-                            NlogHelper.quartzLogger.Info("手机号：" + firsttel + "发送短信执行完毕");
+                                var res = WebClientHelper.ClientPost(url, nameValueCollection);
+                                NlogHelper.quartzLogger.Info("手机号：" + firsttel + "发送短信执行完毕");
 
 
-                            OutData outData = JsonConvert.DeserializeObject<OutData>(res);
+                                OutData outData = JsonConvert.DeserializeObject<OutData>(res);
 
-                            sql = "insert into sms(Phone,status,msg,contents) values (@Phone,@status,@msg,@contents)";
+                                sql = "insert into sms(Phone,status,msg,contents) values (@Phone,@status,@msg,@contents)";
 
-                           manager.Db.Ado.ExecuteCommand(sql, new SugarParameter[]
-                           {
-                               new SugarParameter("@Phone", firsttel),
-                               new SugarParameter("@status", outData.status),
-                               new SugarParameter("@msg", outData.msg),
-                               new SugarParameter("@contents", outData.contents)
-                           });
+                               manager.Db.Ado.ExecuteCommand(sql, new SugarParameter[]
+                               {
+                                   new SugarParameter("@Phone", firsttel),
+                                   new SugarParameter("@status", outData.status),
+                                   new SugarParameter("@msg", outData.msg),
+                                   new SugarParameter("@contents", outData.contents)
+                               });
 
-                        }
+                            }
 
                         }
                         catch (Exception ex)
